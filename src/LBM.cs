@@ -150,7 +150,7 @@ namespace Animacija_fluida
                    Vector pozC = new Vector(i, j);     // pozicija celije
                    for (int a = 0; a < 9; a++)
                    {
-                       // BGK único = fi_post
+                       // BGK collision = fi_post
                        double toFi = c.fi[a] - r_tau * (c.fi[a] - c.feq_i[a]);
                        // A negative post-collision population is stored as 1 instead.
                        if (toFi < 0)
@@ -191,7 +191,7 @@ namespace Animacija_fluida
                }
            });
 
-            // Force could be applied here
+            // Force at the pushed cell (x, y)
             if (x > -1 && y > -1 && x < w && y < h)
             {
                 Cell cell;
