@@ -8,7 +8,7 @@ using Xunit;
 namespace Animacija_fluida.Tests
 {
     /// <summary>
-    /// The jobs, through Form1 as Program.Main starts it. They need a display (xvfb-run).
+    /// What a user does in Form1, as Program.Main starts it; they need a display (xvfb-run).
     /// Cell (50, 50) sits at pixel (100, 99) from the 2D window's top and at (100, 100) from its
     /// bottom; after an even number of ticks lattice holds the newest state.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace Animacija_fluida.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the resting state, bounceback's mass balance and Cell's
+    /// The rules the simulation rests on: the resting state, bounceback's mass balance and Cell's
     /// equilibrium.
     /// </summary>
     public class RuleTests
